@@ -1,20 +1,12 @@
-using Melvitia.Chart.CSCIChart;
 using Melvitia.Record.RecordGUI.Models.Commeter;
 using Melvitia.Record.RecordGUI.Models.MSUnit;
 using Melvitia.Record.RecordGUI.Models.Multilogger;
 using Melvitia.Record.RecordGUI.Models.RSLogger;
 using Melvitia.Record.RecordGUI.Models.ULogger;
 using Melvitia.RecordCodecs;
-using Melvitia.RecordDataTypes;
-using Melvitia.RecordDataTypes.Util;
-using Melvitia.Turtle.ControlLibrary.GraphDataEngine;
-using Melvitia.Turtle.ControlLibrary.GraphDataEngine.LineGraphSource;
 using Melvitia.Turtle.ControlLibrary.Wrappers;
 using Melvitia.VisionDataModel;
 using Abt.Controls.SciChart;
-using RSLoggerRecordType;
-using UloggerRecordType;
-using Melvitia.Record.RecordGUI.Wrappers;
 
 namespace Melvitia.Record.RecordGUI
 {

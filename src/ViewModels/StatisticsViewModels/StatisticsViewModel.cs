@@ -327,7 +327,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.StatisticsViewModels
                 samplesCounter++;
 
                 // If it is good, compute statistics
-                if (analogValue.Value.State == ConvertUtils.FloatStateEnum.FS_Good)
+                if (analogValue.Value.State == Utils.ConvertUtils.FloatStateEnum.FS_Good)
                 {
                     goodSamplesCounter++;
                     first = false;

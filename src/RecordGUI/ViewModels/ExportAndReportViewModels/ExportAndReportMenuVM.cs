@@ -5,7 +5,6 @@ using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
 using Melvitia.Record.RecordDataTypes.DataGridModels.Samples;
 using Melvitia.Record.RecordGUI.Models;
 using Melvitia.Record.RecordGUI.Resources;
-using Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.DataGrid;
 using Melvitia.Reports;
 using Melvitia.Turtle.ControlLibrary;
 using Microsoft.Win32;

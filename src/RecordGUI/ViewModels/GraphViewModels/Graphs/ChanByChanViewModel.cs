@@ -3,7 +3,6 @@ using Abt.Controls.SciChart.Model.DataSeries;
 using Abt.Controls.SciChart.Visuals;
 using Abt.Controls.SciChart.Visuals.Axes;
 using Abt.Controls.SciChart.Visuals.RenderableSeries;
-using Melvitia.Record.DataSeriesProviders.AlarmStatus;
 using Melvitia.Record.RecordGUI.Models;
 using Melvitia.Record.RecordGUI.Models.GraphModels;
 using Melvitia.Record.RecordGUI.Resources;

@@ -6,7 +6,6 @@ using Melvitia.Record.RecordDataTypes.DataGridModels;
 using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
 using Melvitia.Record.RecordDataTypes.DataGridModels.Samples;
 using Melvitia.RecordCodecs;
-using Melvitia.Types;
 using Melvitia.Utils.ConvertUtils;
 using Melvitia.VisionDataModel;
 using Channel = Melvitia.Record.RecordDataTypes.DataGridModels.Columns.Channel;

@@ -10,7 +10,7 @@ using System;
 
 namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Settings
 {
-    internal class GraphSettingsItemVM : ViewModelBase
+    public class GraphSettingsItemVM : ViewModelBase
     {
         #region Public properties
 

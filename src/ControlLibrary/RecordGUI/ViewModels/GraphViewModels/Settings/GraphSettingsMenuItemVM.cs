@@ -2,8 +2,6 @@ using Melvitia.Record.RecordGUI.Models.GraphModels;
 using System;
 using System.Linq;
 using Melvitia.GUICompoment.MVVMCommon;
-using Melvitia.Turtle.SetupObjects.VisionDataModels.Containers;
-using Melvitia.Turtle.SetupObjects.VisionDataModels;
 using Abt.Controls.SciChart.Visuals.Axes;
 using System.Windows.Data;
 using System.Windows;

@@ -1,0 +1,8 @@
+namespace Melvitia.Record.RecordGUI.ViewModels
+{
+    using RecordDataTypes.DataGridModels;
+
+    public delegate void ApplyFilterDelegate(FilterModel aFilter);
+
+    public delegate void OnChartUpdateDelegate();
+}

@@ -1,0 +1,12 @@
+namespace Melvitia.Record.RecordGUI.Views.GraphViews.Graphs
+{
+    using System.Windows.Controls;
+
+    public partial class PrintPreviewExport : UserControl
+    {
+        public PrintPreviewExport()
+        {
+            this.InitializeComponent();
+        }
+    }
+}
