@@ -12,14 +12,36 @@ namespace Melvitia.Reports
     using Objects;
     using Settings;
 
-    public class ReportValues : IDisposable
+    public abstract class TableReport : IDisposable
     {
         #region Fields
 
-        private List<string[]> rows;
+        protected List<string[]> rows;
 
         #endregion
 
+        #region Methods
+
+        public void ExportToAdobe(string aFolder, string aName)
+        {
+            ReportWriter.ToAdobe(aFolder, aName, this.rows, Enumerable.Empty<(string, System.Drawing.Image)>());
+        }
+
+        public void ExportToExcel(string aFolder, string aName)
+        {
+            ReportWriter.ToExcel(aFolder, aName, this.rows);
+        }
+
+        public void Dispose()
+        {
+            this.rows = null;
+        }
+
+        #endregion
+    }
+
+    public class ReportValues : TableReport
+    {
         #region Props
 
         public AlarmsConfig ConfigAlarms { get; } = new AlarmsConfig();
@@ -37,21 +59,6 @@ namespace Melvitia.Reports
             this.rows = ReportWriter.Head(aTitle, aDevice, aSerialNumber, aFileName, aRecordDescription, aFrom, aTo);
             this.rows.Add(columns.SelectMany(column => Texts(column, null, true)).ToArray());
             this.rows.AddRange(aData.Data.Select(row => columns.SelectMany((column, i) => Texts(column, i < row.Length ? row[i] : null, false)).ToArray()));
-        }
-
-        public void ExportToAdobe(string aFolder, string aName)
-        {
-            ReportWriter.ToAdobe(aFolder, aName, this.rows, Enumerable.Empty<(string, System.Drawing.Image)>());
-        }
-
-        public void ExportToExcel(string aFolder, string aName)
-        {
-            ReportWriter.ToExcel(aFolder, aName, this.rows);
-        }
-
-        public void Dispose()
-        {
-            this.rows = null;
         }
 
         private static IEnumerable<string> Texts(ColumnDataGrid aColumn, object aCell, bool aHeader)
@@ -79,14 +86,8 @@ namespace Melvitia.Reports
         #endregion
     }
 
-    public class ReportStats : IDisposable
+    public class ReportStats : TableReport
     {
-        #region Fields
-
-        private List<string[]> rows;
-
-        #endregion
-
         #region Methods
 
         public void Import(string aTitle, string aDevice, string aSerialNumber, string aFileName, string aRecordDescription,
@@ -100,21 +101,6 @@ namespace Melvitia.Reports
             this.rows.Add(new[] { "Channel", "State H", "State L", "Time H", "Time L", "Interrupt time", "Count H", "Count L", "Interrupts" });
             this.rows.AddRange(aBinaryChannels.Select(c => new[] { c.Name, c.StateHTitle, c.StateLTitle, c.TrueTime.ToString(),
                 c.FalseTime.ToString(), c.InterruptTime.ToString(), c.TrueCount.ToString(), c.FalseCount.ToString(), c.InterruptCount.ToString() }));
-        }
-
-        public void ExportToAdobe(string aFolder, string aName)
-        {
-            ReportWriter.ToAdobe(aFolder, aName, this.rows, Enumerable.Empty<(string, System.Drawing.Image)>());
-        }
-
-        public void ExportToExcel(string aFolder, string aName)
-        {
-            ReportWriter.ToExcel(aFolder, aName, this.rows);
-        }
-
-        public void Dispose()
-        {
-            this.rows = null;
         }
 
         #endregion

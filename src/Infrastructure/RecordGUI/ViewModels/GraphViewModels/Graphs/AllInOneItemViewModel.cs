@@ -93,6 +93,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
             itemVM = new GraphItemViewModel(aGraphSettingsData);
             binarGraphHeight = 0;
             scrollBarSeriesData = new XyDataSeries<DateTime, double>();
+            viewPortMngr = new AllInOneViewPortManager();
         }
 
         public void AddNewBinaryLine(IChartSeriesViewModel lineVM, string binTrueStateDescription, string binFalseStateDescription)
