@@ -26,8 +26,6 @@ namespace Melvitia.Turtle.ControlLibrary
 
         public List<AlarmRange> AlarmRanges { get; } = new List<AlarmRange>();
 
-        public Color AlarmColor { get; set; } = System.Windows.Media.Colors.Red;
-
         #endregion
 
         #region Methods
@@ -37,7 +35,7 @@ namespace Melvitia.Turtle.ControlLibrary
             if (xValue is DateTime time
                 && this.AlarmRanges.Any(r => r.StartPoint.X <= time && (!r.EndPoint.X.HasValue || time <= r.EndPoint.X)))
             {
-                return this.AlarmColor;
+                return System.Windows.Media.Colors.Red;
             }
 
             return null;
