@@ -45,7 +45,7 @@ namespace Melvitia.Record.RecordGUI.Models.GraphModels
 
         public PrintCapabilities Caps { get; set; }
 
-        public Dictionary<PageMediaSizeName, string> PaperSizes { get; } = new Dictionary<PageMediaSizeName, string>();
+        public PaperSizeCollection PaperSizes { get; } = new PaperSizeCollection();
 
         public PageMediaSizeName PaperSizeName
         {
@@ -80,8 +80,28 @@ namespace Melvitia.Record.RecordGUI.Models.GraphModels
         #endregion
     }
 
-    public class AllInOnePrintInfoModel
+    public class PaperSizeCollection : ObservableCollection<KeyValuePair<PageMediaSizeName, string>>
     {
+        #region Methods
+
+        public void Add(PageMediaSizeName key, string value)
+        {
+            this.Add(new KeyValuePair<PageMediaSizeName, string>(key, value));
+        }
+
+        #endregion
+    }
+
+    public class AllInOnePrintInfoModel : ViewModelBase
+    {
+        #region Field
+
+        private string recordIntervalInfo;
+        private GraphAllInOneAnalogWrap analogPart;
+        private GraphAllInOneBinarWrap binarPart;
+
+        #endregion
+
         #region Props
 
         public string Title { get; set; }
@@ -92,13 +112,37 @@ namespace Melvitia.Record.RecordGUI.Models.GraphModels
 
         public string FileName { get; set; }
 
-        public string RecordIntervalInfo { get; set; }
+        public string RecordIntervalInfo
+        {
+            get { return this.recordIntervalInfo; }
+            set
+            {
+                this.recordIntervalInfo = value;
+                this.OnPropertyChanged("RecordIntervalInfo");
+            }
+        }
 
         public string Description { get; set; }
 
-        public GraphAllInOneAnalogWrap AnalogPart { get; set; }
+        public GraphAllInOneAnalogWrap AnalogPart
+        {
+            get { return this.analogPart; }
+            set
+            {
+                this.analogPart = value;
+                this.OnPropertyChanged("AnalogPart");
+            }
+        }
 
-        public GraphAllInOneBinarWrap BinarPart { get; set; }
+        public GraphAllInOneBinarWrap BinarPart
+        {
+            get { return this.binarPart; }
+            set
+            {
+                this.binarPart = value;
+                this.OnPropertyChanged("BinarPart");
+            }
+        }
 
         #endregion
     }

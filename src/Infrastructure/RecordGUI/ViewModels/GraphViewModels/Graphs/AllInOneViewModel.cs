@@ -504,17 +504,19 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
 
         private void ReleaseGraph()
         {
+            GraphAllInOneAnalogWrap oldGraphAnalog = graphAnalog;
+            GraphAllInOneBinarWrap oldGraphBinary = graphBinary;
+            graphAnalog = null;
+            graphBinary = null;
             mainDispatcher.BeginInvoke(new Action(() =>
             {
-                if (graphAnalog != null)
+                if (oldGraphAnalog != null)
                 {
-                    graphAnalog.Dispose();
-                    graphAnalog = null;
+                    oldGraphAnalog.Dispose();
                 }
-                if (graphBinary != null)
+                if (oldGraphBinary != null)
                 {
-                    graphBinary.Dispose();
-                    graphBinary = null;
+                    oldGraphBinary.Dispose();
                 }
             }));
         }
