@@ -1,9 +1,8 @@
 namespace Melvitia.Record.RecordGUI.Example
 {
     using System;
+    using System.Threading.Tasks;
     using System.Windows;
-    using System.Windows.Controls;
-    using System.Windows.Data;
 
     using Melvitia.GUICompoment.MVVMCommon;
     using Melvitia.RecordCodecs;
@@ -11,8 +10,8 @@ namespace Melvitia.Record.RecordGUI.Example
     using Melvitia.Utils.ConvertUtils;
 
     /// <summary>
-    /// Does the host's part: builds a decoded record, opens it with the controller of the family named on the
-    /// command line (Commeter, MSUnit, Multilogger, RSLogger, ULogger) and shows its graphs.
+    /// Does the host's part: builds a decoded record, opens it off the UI thread with the controller of the family named
+    /// on the command line (Commeter, MSUnit, Multilogger, RSLogger, ULogger) and shows all its jobs in one window.
     /// </summary>
     public static class Program
     {
@@ -21,38 +20,37 @@ namespace Melvitia.Record.RecordGUI.Example
         {
             var application = new Application();
             var family = args.Length > 0 ? args[0] : "RSLogger";
-            var exportToDb = new CommandStateProgressWrapper
+            var exportToDb = new CommandStateProgressWrapper();
+            exportToDb.Command = new RelayCommand(o =>
             {
-                Command = new RelayCommand(o => MessageBox.Show("The host exports the record to its database."))
+                exportToDb.StateChangedAction(true);
+                exportToDb.ProgressChangedAction(100);
+                MessageBox.Show("The host exports the record to its database.");
+                exportToDb.StateChangedAction(false);
+            });
+
+            RecordGUIController controller = null;
+            application.Startup += async (sender, e) =>
+            {
+                var dispatcher = application.Dispatcher;
+                controller = await Task.Run(() => Open(family, CreateRecord(), dispatcher, new VisionDataModel.VisionDataModel(), exportToDb));
+                controller.ExportAndReportWrapper.IOExceptionAction = error => MessageBox.Show(error.ToString());
+                controller.ExportAndReportWrapper.LotOfPagesAction = (onYes, onNo) =>
+                {
+                    if (MessageBox.Show("The export has a lot of pages. Go on?", "Export", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                    {
+                        onYes(null);
+                    }
+                    else
+                    {
+                        onNo(null);
+                    }
+                };
+                controller.GoToReportAction = o => MessageBox.Show("The host opens its report.");
+                new MainWindow(controller, family).Show();
             };
-
-            RecordGUIController controller = Open(family, CreateRecord(), application.Dispatcher, new VisionDataModel.VisionDataModel(), exportToDb);
-            controller.ExportAndReportWrapper.IOExceptionAction = error => MessageBox.Show(error.ToString());
-
-            var allInOne = controller.GraphController.AllInOneVM;
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal };
-            AddButton(buttons, "Settings", allInOne.ShowGraphSettings);
-            AddButton(buttons, "Help", allInOne.ShowHelp);
-            AddButton(buttons, "Print", allInOne.Print);
-            AddButton(buttons, "Export to PDF", allInOne.ExportToPdf);
-
-            var allInOnePanel = new DockPanel();
-            DockPanel.SetDock(buttons, Dock.Top);
-            allInOnePanel.Children.Add(buttons);
-            var binar = Bound(allInOne, "SecondaryPanel", Dock.Bottom);
-            binar.SetBinding(FrameworkElement.HeightProperty, new Binding("BinarViewModel.BinarGraphHeight") { Source = allInOne });
-            var dialog = Bound(allInOne, "DialogPanel", Dock.Top);
-            dialog.SetBinding(UIElement.VisibilityProperty, new Binding("IsDialogPanelVisible") { Source = allInOne, Converter = new BooleanToVisibilityConverter() });
-            allInOnePanel.Children.Add(binar);
-            allInOnePanel.Children.Add(dialog);
-            allInOnePanel.Children.Add(Bound(allInOne, "MainPanel", Dock.Top));
-
-            var tabs = new TabControl();
-            tabs.Items.Add(new TabItem { Header = "Channel by channel", Content = controller.ChanByChanView });
-            tabs.Items.Add(new TabItem { Header = "All in one", Content = allInOnePanel });
-
-            application.Run(new Window { Title = "Record GUI example: " + family, Width = 1000, Height = 700, Content = tabs });
-            controller.Dispose();
+            application.Run();
+            controller?.Dispose();
         }
 
         private static RecordGUIController Open(string family, RecordData record, System.Windows.Threading.Dispatcher dispatcher,
@@ -95,21 +93,6 @@ namespace Melvitia.Record.RecordGUI.Example
 
             record.Samples.Add(new InterruptSample { ChannelId = 4, DateTime = start.AddHours(30), DateTimeAfter = start.AddHours(30), Interrupt = true, Cause = InterruptCause.Analog });
             return record;
-        }
-
-        private static void AddButton(Panel panel, string text, Action action)
-        {
-            var button = new Button { Content = text, Margin = new Thickness(4) };
-            button.Click += (sender, e) => action();
-            panel.Children.Add(button);
-        }
-
-        private static ContentControl Bound(object source, string path, Dock dock)
-        {
-            var content = new ContentControl();
-            content.SetBinding(ContentControl.ContentProperty, new Binding(path) { Source = source });
-            DockPanel.SetDock(content, dock);
-            return content;
         }
     }
 }
