@@ -80,5 +80,33 @@ namespace Melvitia.Record.RecordGUI.Tests
 
             Assert.Equal(new[] { TestRecord.At(0), TestRecord.At(2), TestRecord.At(3), TestRecord.At(4) }, times);
         }
+
+        [Fact]
+        public void FailedFilterLeavesApplyEnabled()
+        {
+            var completed = new RunPostedContext();
+            var previous = SynchronizationContext.Current;
+            this.filter.ApplyFilterDel = f => { throw new InvalidOperationException(); };
+            this.filter.StartTime = TestRecord.At(1).TimeOfDay;
+
+            SynchronizationContext.SetSynchronizationContext(completed);
+            this.filter.ApplyFilter();
+            SynchronizationContext.SetSynchronizationContext(previous);
+
+            Assert.True(completed.Ran.WaitOne(TimeSpan.FromSeconds(10)));
+            Assert.False(this.filter.IsFiltering);
+            Assert.True(this.filter.IsEnabledApplyFilter);
+        }
+
+        private sealed class RunPostedContext : SynchronizationContext
+        {
+            public readonly ManualResetEvent Ran = new ManualResetEvent(false);
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                d(state);
+                this.Ran.Set();
+            }
+        }
     }
 }

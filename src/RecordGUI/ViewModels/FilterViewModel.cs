@@ -272,7 +272,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels
         {
             this.setEnabledClearFilter();
             this.IsFiltering = false;
-            if (!e.Cancelled) this.IsEnabledApplyFilter = false;
+            if (!e.Cancelled && e.Error == null) this.IsEnabledApplyFilter = false;
         }
 
         private void applyFilterWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
