@@ -65,7 +65,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.StatisticsViewModels
         {
             this.ApplyCommand = new RelayCommand(o =>
             {
-                this.statisticsViewModel.StatisticsSettingsModel = this.statisticsSettingsModel;
+                this.statisticsViewModel.StatisticsSettingsModel = new StatisticsSettingsModel(this.MKTActivationEnergy, this.MKTMeasInFahrenheit);
                 this.statisticsViewModel.Load();
                 this.statisticsViewModel.IsSettingsVisible = false;
             });
