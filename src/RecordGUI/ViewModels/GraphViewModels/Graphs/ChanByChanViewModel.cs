@@ -75,7 +75,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
 
                 this.GraphItems = new ObservableCollection<GraphItemViewModel>();
 
-                scrollBarSeriesData = new XyDataSeries<DateTime, double>();
+                ScrollBarSeriesData = new XyDataSeries<DateTime, double>();
 
                 GraphItemViewModel item = null;
                 BinarLabelProvider binarLabelProvider = new BinarLabelProvider();

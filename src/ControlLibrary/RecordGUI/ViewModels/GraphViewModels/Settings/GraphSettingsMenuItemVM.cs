@@ -52,6 +52,9 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Settings
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var useValue = (Boolean)value;
+            if (!useValue)
+                return Binding.DoNothing;
+
             string parameterString = parameter as string;
             if (parameterString == null)
             {

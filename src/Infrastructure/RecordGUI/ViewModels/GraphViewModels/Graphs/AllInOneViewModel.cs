@@ -372,11 +372,11 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
             }
             else
             {
-                ScrollBarVisibility visiblePrintDialgoBar = PrintDialogScrollBarVisibility;
+                PrintDialogScrollBarVisibility = ScrollBarVisibility.Auto;
 
                 MainPanel = null;
                 SecondaryPanel = null;
-                PrintPreviewViewModel ppvm = new PrintPreviewViewModel(graphAnalog, graphBinary,
+                ppvm = new PrintPreviewViewModel(graphAnalog, graphBinary,
                     this.RecordData, this.chartVisualMode, this.binarChannelsCount);
                 printDialogPanel = new PrintPreviewExport();
                 printDialogPanel.DataContext = ppvm;
@@ -403,8 +403,8 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
 
             GraphSettingsData.GraphAllInOneSettings.AnalogScrollBarVisible = this.BinarChannelsCount == 0;
 
-            analogViewModel = new AllInOneItemViewModel(GraphSettingsData);
-            binarViewModel = new AllInOneItemViewModel(GraphSettingsData);
+            AnalogViewModel = new AllInOneItemViewModel(GraphSettingsData);
+            BinarViewModel = new AllInOneItemViewModel(GraphSettingsData);
 
             mainDispatcher.Invoke(new Action(() =>
             {

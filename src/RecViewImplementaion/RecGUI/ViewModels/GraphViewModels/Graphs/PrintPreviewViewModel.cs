@@ -416,11 +416,6 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
         private PageMediaSizeName GetPageMediaSizeName(string aName)
         {
             var result = PageMediaSizeName.Unknown;
-            if(!this.PreviewModel.SelectedPrinter.Queue.UserPrintTicket.PageMediaSize.PageMediaSizeName.HasValue)
-            {
-                return result;
-            }
-
             PageMediaSizeName? res = null;
             foreach(var item in Enum.GetValues(typeof(PageMediaSizeName)).Cast<PageMediaSizeName>())
             {
@@ -598,7 +593,8 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
             double dpi_x = 96.0;
             double dpi_y = 96.0;
 
-            using(Graphics graphics = Graphics.FromImage(new System.Drawing.Bitmap(50, 50)))
+            using(System.Drawing.Bitmap dpiBitmap = new System.Drawing.Bitmap(50, 50))
+            using(Graphics graphics = Graphics.FromImage(dpiBitmap))
             {
                 dpi_x = graphics.DpiX;
                 dpi_y = graphics.DpiY;
@@ -837,6 +833,10 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                 report.SetupPages.PaperHeight = 297;
                 report.SetupPages.Landscape = this.ExportIsLandscape;
                 report.ExportToAdobe(folder, fileName);
+            }
+            if(img != null)
+            {
+                img.Dispose();
             }
 
             this.ResetScrollBarsSetupForPrint();
