@@ -144,10 +144,10 @@ namespace Melvitia.Record.RecordGUI.Models.Commeter
                                         if ((newSample as SampleWithAlarms) != null && (oldGridSample as SampleWithAlarms) != null)
                                         {
                                             SampleWithAlarms newSampleAlarm = newSample as SampleWithAlarms;
-                                            SampleWithAlarms oldSampleSample = oldGridSample as SampleWithAlarms;
-                                            if (newSampleAlarm.ExistAlarms && oldSampleSample.ExistAlarms)
+                                            SampleWithAlarms oldSampleAlarm = oldGridSample as SampleWithAlarms;
+                                            if (newSampleAlarm.ExistAlarms && oldSampleAlarm.ExistAlarms)
                                             {
-                                                if ((newSampleAlarm.Alarm1State != oldSampleSample.Alarm1State) || (newSampleAlarm.Alarm2State != oldSampleSample.Alarm2State))
+                                                if ((newSampleAlarm.Alarm1State != oldSampleAlarm.Alarm1State) || (newSampleAlarm.Alarm2State != oldSampleAlarm.Alarm2State))
                                                 {
                                                     addLine = true;
                                                 }

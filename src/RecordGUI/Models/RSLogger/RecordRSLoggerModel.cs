@@ -91,11 +91,11 @@ namespace Melvitia.Record.RecordGUI.Models.RSLogger
 
                 if (RecordData.MinDateTime < fromDateTime)
                 {
-                    var interuptDateTime = RecordData.Samples.Where(s => s is InterruptSample && ((s as InterruptSample).DateTimeAfter < fromDateTime)).Select(s => s as InterruptSample);
+                    var interruptSamples = RecordData.Samples.Where(s => s is InterruptSample && ((s as InterruptSample).DateTimeAfter < fromDateTime)).Select(s => s as InterruptSample);
                     var startRecord = RecordData.MinDateTime;
-                    if (interuptDateTime.Count() > 0)
+                    if (interruptSamples.Count() > 0)
                     {
-                        startRecord = interuptDateTime.OrderBy(s => s.DateTimeAfter).LastOrDefault().DateTimeAfter;
+                        startRecord = interruptSamples.OrderBy(s => s.DateTimeAfter).LastOrDefault().DateTimeAfter;
                         isFirstRow = RecordData.Samples.Exists(s => !(s is InterruptSample) && s.DateTime == startRecord && s.DateTime > fromDateTime);
                     }
                     else
@@ -221,12 +221,12 @@ namespace Melvitia.Record.RecordGUI.Models.RSLogger
                                 {
                                     var columnChannel = column as Channel;
                                     var item = row.Zbytek.FirstOrDefault(w => columnChannel.MergeChannels.Contains(w.ChannelID));
-                                    RecordCodecs.Sample smapleBefor;
-                                    samplesWithInterrupt.TryGetValue(columnChannel.MergeChannels.FirstOrDefault(), out smapleBefor);
-                                    if (item != null && smapleBefor != null)
+                                    RecordCodecs.Sample sampleBefore;
+                                    samplesWithInterrupt.TryGetValue(columnChannel.MergeChannels.FirstOrDefault(), out sampleBefore);
+                                    if (item != null && sampleBefore != null)
                                     {
                                         Sample sample = ConvertData.ConvertRecordSampleToGridSample((item as dynamic).Sample, column as Channel);
-                                        var sampleWithInt = ConvertData.ConvertRecordSampleToGridSample(smapleBefor, column as Channel);
+                                        var sampleWithInt = ConvertData.ConvertRecordSampleToGridSample(sampleBefore, column as Channel);
                                         if (sample is SampleWithAlarms && sampleWithInt is SampleWithAlarms)
                                         {
                                             var sampleWithAlarms = sample as SampleWithAlarms;

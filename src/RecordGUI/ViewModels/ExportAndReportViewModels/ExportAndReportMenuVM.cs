@@ -99,7 +99,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.ExportAndReportViewModels
                 {
                     exportAndReportWrapper.LotOfPagesAction?.Invoke((o1) =>
                     {
-                        ExportGraphByChannelsToPDF();
+                        ExportTableToPDF();
                     }, (o1) =>
                     {
 
@@ -107,7 +107,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.ExportAndReportViewModels
                 }
                 else
                 {
-                    ExportGraphByChannelsToPDF();
+                    ExportTableToPDF();
                 }
             });
 
@@ -243,9 +243,9 @@ namespace Melvitia.Record.RecordGUI.ViewModels.ExportAndReportViewModels
                                         }
                                     }
                                 }
-                                catch (System.IO.IOException ioExeption)
+                                catch (System.IO.IOException ioException)
                                 {
-                                    exportAndReportWrapper.IOExceptionAction.Invoke(ioExeption);
+                                    exportAndReportWrapper.IOExceptionAction.Invoke(ioException);
                                 }
                             }
                         ));
@@ -283,9 +283,9 @@ namespace Melvitia.Record.RecordGUI.ViewModels.ExportAndReportViewModels
                                     reportStatsManager.ExportToAdobe(System.IO.Path.GetDirectoryName(exportAndReportWrapper.RecordData.SourceFileName),
                                                             System.IO.Path.GetFileNameWithoutExtension(exportAndReportWrapper.RecordData.SourceFileName));
                                 }
-                                catch (System.IO.IOException ioExeption)
+                                catch (System.IO.IOException ioException)
                                 {
-                                    exportAndReportWrapper.IOExceptionAction.Invoke(ioExeption);
+                                    exportAndReportWrapper.IOExceptionAction.Invoke(ioException);
                                 }
 
                                 reportStatsManager.Dispose();
@@ -315,9 +315,9 @@ namespace Melvitia.Record.RecordGUI.ViewModels.ExportAndReportViewModels
                                     reportStatsManager.ExportToExcel(System.IO.Path.GetDirectoryName(exportAndReportWrapper.RecordData.SourceFileName),
                                         System.IO.Path.GetFileNameWithoutExtension(exportAndReportWrapper.RecordData.SourceFileName));
                                 }
-                                catch (System.IO.IOException ioExeption)
+                                catch (System.IO.IOException ioException)
                                 {
-                                    exportAndReportWrapper.IOExceptionAction.Invoke(ioExeption);
+                                    exportAndReportWrapper.IOExceptionAction.Invoke(ioException);
                                 }
 
                                 reportStatsManager.Dispose();
@@ -358,9 +358,9 @@ namespace Melvitia.Record.RecordGUI.ViewModels.ExportAndReportViewModels
                                 reportManager.ExportToExcel(System.IO.Path.GetDirectoryName(exportAndReportWrapper.RecordData.SourceFileName),
                                         System.IO.Path.GetFileNameWithoutExtension(exportAndReportWrapper.RecordData.SourceFileName));
                             }
-                            catch (System.IO.IOException ioExeption)
+                            catch (System.IO.IOException ioException)
                             {
-                                exportAndReportWrapper.IOExceptionAction.Invoke(ioExeption);
+                                exportAndReportWrapper.IOExceptionAction.Invoke(ioException);
                             }
 
                             reportManager.Dispose();
@@ -368,7 +368,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.ExportAndReportViewModels
                     ));
         }
 
-        private void ExportGraphByChannelsToPDF()
+        private void ExportTableToPDF()
         {
             ReportValues reportManager = new ReportValues();
 
@@ -390,9 +390,9 @@ namespace Melvitia.Record.RecordGUI.ViewModels.ExportAndReportViewModels
                                 reportManager.ExportToAdobe(System.IO.Path.GetDirectoryName(exportAndReportWrapper.RecordData.SourceFileName),
                                                         System.IO.Path.GetFileNameWithoutExtension(exportAndReportWrapper.RecordData.SourceFileName));
                             }
-                            catch (System.IO.IOException ioExeption)
+                            catch (System.IO.IOException ioException)
                             {
-                                exportAndReportWrapper.IOExceptionAction.Invoke(ioExeption);
+                                exportAndReportWrapper.IOExceptionAction.Invoke(ioException);
                             }
 
                             reportManager.Dispose();

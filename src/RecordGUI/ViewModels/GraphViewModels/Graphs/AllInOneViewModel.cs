@@ -213,25 +213,25 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
 
         private void HideShowAllSeries()
         {
-            bool isVisibile = false;
+            bool isVisible = false;
             IsAllSeriesVisible = !IsAllSeriesVisible;
             foreach (IChartSeriesViewModel svm in AnalogViewModel.ItemVM.SeriesViewModels)
             {
                 if (IsAllSeriesVisible) svm.RenderSeries.IsVisible = true;
                 else
                 {
-                    if (svm.RenderSeries.IsVisible && !isVisibile) isVisibile = true;
+                    if (svm.RenderSeries.IsVisible && !isVisible) isVisible = true;
                     else svm.RenderSeries.IsVisible = false;
                 }
             }
 
-            isVisibile = false;
+            isVisible = false;
             foreach (IChartSeriesViewModel svm in BinarViewModel.ItemVM.SeriesViewModels)
             {
                 if (IsAllSeriesVisible) svm.RenderSeries.IsVisible = true;
                 else
                 {
-                    if (svm.RenderSeries.IsVisible && !isVisibile) isVisibile = true;
+                    if (svm.RenderSeries.IsVisible && !isVisible) isVisible = true;
                     else svm.RenderSeries.IsVisible = false;
                 }
             }
@@ -415,19 +415,19 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                 {
                     FastLineRenderableSeries lineSeries = new FastLineRenderableSeries();
 
-                    FrameworkElementFactory ellipseF2 = new FrameworkElementFactory(typeof(System.Windows.Shapes.Ellipse));
-                    ellipseF2.Name = "Ellipse";
-                    ellipseF2.SetResourceReference(Shape.StrokeProperty, "AllInOneRolloverLineColor");
-                    ellipseF2.SetValue(Shape.StrokeThicknessProperty, 1.0);
-                    ellipseF2.SetResourceReference(Shape.FillProperty, "AllInOneRolloverLineColor");
-                    ellipseF2.SetValue(Shape.WidthProperty, 6.0);
-                    ellipseF2.SetValue(Shape.HeightProperty, 6.0);
+                    FrameworkElementFactory ellipseFactory = new FrameworkElementFactory(typeof(System.Windows.Shapes.Ellipse));
+                    ellipseFactory.Name = "Ellipse";
+                    ellipseFactory.SetResourceReference(Shape.StrokeProperty, "AllInOneRolloverLineColor");
+                    ellipseFactory.SetValue(Shape.StrokeThicknessProperty, 1.0);
+                    ellipseFactory.SetResourceReference(Shape.FillProperty, "AllInOneRolloverLineColor");
+                    ellipseFactory.SetValue(Shape.WidthProperty, 6.0);
+                    ellipseFactory.SetValue(Shape.HeightProperty, 6.0);
 
-                    ControlTemplate markerTemplate2 = new ControlTemplate(typeof(PointMarker));
-                    markerTemplate2.VisualTree = ellipseF2;
+                    ControlTemplate markerTemplate = new ControlTemplate(typeof(PointMarker));
+                    markerTemplate.VisualTree = ellipseFactory;
 
                     Style newStyle = new Style(typeof(FastLineRenderableSeries));
-                    newStyle.Setters.Add(new Setter(BaseRenderableSeries.RolloverMarkerTemplateProperty, markerTemplate2));
+                    newStyle.Setters.Add(new Setter(BaseRenderableSeries.RolloverMarkerTemplateProperty, markerTemplate));
                     lineSeries.Style = newStyle;
 
                     lineSeries.DataSeries = sds.Data;

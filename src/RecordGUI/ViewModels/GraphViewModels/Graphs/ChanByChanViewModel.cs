@@ -47,8 +47,8 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
 
             FilterViewModel = filterViewModel;
 
-            Turtle.ControlLibrary.Colors.Graph.MelvitiaTheme Melvitia_Theme = new MelvitiaTheme();
-            Abt.Controls.SciChart.ThemeManager.AddTheme("Melvitia", Melvitia_Theme);
+            Turtle.ControlLibrary.Colors.Graph.MelvitiaTheme theme = new MelvitiaTheme();
+            Abt.Controls.SciChart.ThemeManager.AddTheme("Melvitia", theme);
 
             scrollBarSeriesData = new XyDataSeries<DateTime, double>();
         }
@@ -79,29 +79,29 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
 
                 GraphItemViewModel item = null;
                 BinarLabelProvider binarLabelProvider = new BinarLabelProvider();
-                foreach (SharedSeriesDataItem sharedSeriereDataItem in seriesDataContainer)
+                foreach (SharedSeriesDataItem sharedSeriesDataItem in seriesDataContainer)
                 {
                    
                     // Сюда загонять все что касается отрисовки графика
                     var series = new FastLineRenderableSeries()
                     {
-                        DataSeries = sharedSeriereDataItem.Data,
-                        PaletteProvider = sharedSeriereDataItem.AlarmProvider,
-                        IsDigitalLine = sharedSeriereDataItem.IsBinar,
+                        DataSeries = sharedSeriesDataItem.Data,
+                        PaletteProvider = sharedSeriesDataItem.AlarmProvider,
+                        IsDigitalLine = sharedSeriesDataItem.IsBinar,
                         SeriesColor = Colors.Blue,
                         YAxisId = "yax",
                     };
 
-                    var axisSeriesItem = new ChartSeriesViewModel(sharedSeriereDataItem.Data, series);
+                    var axisSeriesItem = new ChartSeriesViewModel(sharedSeriesDataItem.Data, series);
 
                     item = new GraphItemViewModel(GraphSettingsData);
                     item.SeriesViewModels.Add(axisSeriesItem);
-                    item.Title = sharedSeriereDataItem.Data.SeriesName;
-                    item.ItemYAxisAutoTicks = !sharedSeriereDataItem.IsBinar;
+                    item.Title = sharedSeriesDataItem.Data.SeriesName;
+                    item.ItemYAxisAutoTicks = !sharedSeriesDataItem.IsBinar;
 
-                    if (sharedSeriereDataItem.IsBinar)
+                    if (sharedSeriesDataItem.IsBinar)
                     {
-                        binarLabelProvider.AddBinarStates(sharedSeriereDataItem.BinarStateTrueDescription, sharedSeriereDataItem.BinarStateFalseDescription);
+                        binarLabelProvider.AddBinarStates(sharedSeriesDataItem.BinarStateTrueDescription, sharedSeriesDataItem.BinarStateFalseDescription);
                         item.ItemYAxisLabelProvider = binarLabelProvider;
                         item.ItemHeightMin = 40;
                         if (seriesDataContainer.Count == 1)
@@ -148,7 +148,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
         //====================================================================================================
         public void Print(UserControl chanByChanView)
         {
-            ReportCharts reportManager = GetPreperedReport(chanByChanView); 
+            ReportCharts reportManager = GetPreparedReport(chanByChanView); 
 
             if (reportManager != null)
             {
@@ -158,7 +158,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
         //====================================================================================================
         public void ExportToPdf(UserControl chanByChanView)
         {
-            ReportCharts reportManager = GetPreperedReport(chanByChanView); 
+            ReportCharts reportManager = GetPreparedReport(chanByChanView); 
 
             if (reportManager != null)
             {
@@ -166,9 +166,9 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                 {
                     reportManager.ExportToAdobe(Path.GetDirectoryName(RecordData.SourceFileName), Path.GetFileNameWithoutExtension(RecordData.SourceFileName));
                 }
-                catch (IOException ioExeption)
+                catch (IOException ioException)
                 {
-                    if (IOExceptionDelegate != null) IOExceptionDelegate(ioExeption.Message);
+                    if (IOExceptionDelegate != null) IOExceptionDelegate(ioException.Message);
                 }
             }
         }//ExportToPdf
@@ -176,7 +176,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
         /// <summary>
         /// Создает отчетный отчет ReportCharts и заполняет его представлениями graphPanel каждого Item
         /// </summary>
-        private ReportCharts GetPreperedReport(UserControl chanByChanView)
+        private ReportCharts GetPreparedReport(UserControl chanByChanView)
         {
             object itemsHolderObj = chanByChanView.FindName("ChanByChanItems");
             ItemsControl itemsControl = null;
@@ -202,22 +202,22 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                     string nameString = StrLocal.FixRecGUIChannelNameUnknown;
 
                     DependencyObject contentPresenter = itemsControl.ItemContainerGenerator.ContainerFromItem(item);
-                    ContentPresenter aketchedContentPresenter = null;
+                    ContentPresenter itemContentPresenter = null;
 
                     if (contentPresenter is ContentPresenter)
                     {
                         DataTemplate contentTemplate;
 
-                        aketchedContentPresenter = contentPresenter as ContentPresenter;
-                        contentTemplate = aketchedContentPresenter.ContentTemplate;
+                        itemContentPresenter = contentPresenter as ContentPresenter;
+                        contentTemplate = itemContentPresenter.ContentTemplate;
 
-                        object tb_channelName = contentTemplate.FindName("ChanName", aketchedContentPresenter);
+                        object tb_channelName = contentTemplate.FindName("ChanName", itemContentPresenter);
                         if (tb_channelName != null && tb_channelName is TextBlock)
                         {
                             nameString = (tb_channelName as TextBlock).Text;
                         }
 
-                        object cell = contentTemplate.FindName("GraphItemPanel", aketchedContentPresenter);
+                        object cell = contentTemplate.FindName("GraphItemPanel", itemContentPresenter);
                         if (cell != null && cell is SciChartSurface)
                         {
                             SciChartSurface scichart = cell as SciChartSurface;
@@ -238,7 +238,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                                 GraphSettingsData.Title, viewsData);
 
             return reportManager;
-        }//GetPreperedReport
+        }//GetPreparedReport
         //=====================================================================
         //=====================================================================
         //Zoom
