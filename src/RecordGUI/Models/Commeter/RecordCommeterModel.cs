@@ -182,7 +182,7 @@ namespace Melvitia.Record.RecordGUI.Models.Commeter
                             if (chan2 != null)
                             {
                                 var newSampleValue = ConvertData.ConvertRecordSampleToGridSample(chan2.Sample, colDataChan);
-                                (newSampleValue as Sample).Interrupt = newInterrupt;
+                                newSampleValue.Interrupt = newInterrupt;
                                 row[i] = newSampleValue;
                             }
                         }

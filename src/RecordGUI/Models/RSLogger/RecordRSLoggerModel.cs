@@ -111,7 +111,7 @@ namespace Melvitia.Record.RecordGUI.Models.RSLogger
                             var binarySample = binarySamples.ToList().Where(s => ch.MergeChannels.Contains(s.ChannelId)).OrderBy(s => s.DateTime).LastOrDefault();
                             if (binarySample != null)
                             {
-                                var convertData = (Sample)ConvertData.ConvertRecordSampleToGridSample(binarySample, ch);
+                                var convertData = ConvertData.ConvertRecordSampleToGridSample(binarySample, ch);
                                 lastBinarValue.Add(ch, new BinarySample(convertData as BinarySample, channel as BinaryChannel) { Interrupt = false });
                             }
                         }
@@ -278,7 +278,7 @@ namespace Melvitia.Record.RecordGUI.Models.RSLogger
                                         }
                                     }
                                     //END
-                                    (sample).Interrupt = hasInterruptRow;
+                                    sample.Interrupt = hasInterruptRow;
                                     dataRow[columnNumber] = sample;
                                     if (column is BinaryChannel && sample is BinarySample)
                                     {

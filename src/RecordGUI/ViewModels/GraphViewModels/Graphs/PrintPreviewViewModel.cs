@@ -165,10 +165,10 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
             this.PreviewModel.Printers.Clear();
             foreach(var queue in this.PreviewModel.Server.GetPrintQueues())
             {
-                this.PreviewModel.Printers.Add((PrintQueue)queue);
-                if(this.PreviewModel.Server.DefaultPrintQueue.FullName == (queue as PrintQueue).FullName)
+                this.PreviewModel.Printers.Add(queue);
+                if(this.PreviewModel.Server.DefaultPrintQueue.FullName == queue.FullName)
                 {
-                    this.PreviewModel.SelectedPrinter.Queue = (PrintQueue)queue;
+                    this.PreviewModel.SelectedPrinter.Queue = queue;
                     this.PreviewModel.SelectedPrinter.Queue.Refresh();
                     this.UpdateSelectedPrinterProperties();
                 }
@@ -487,7 +487,6 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                     }
 
                     XmlNode pageMediaSizeNameNode = pageMediaSizeNode.SelectSingleNode(@"descendant::psf:Property/psf:Value", nsmgr);
-                    var userTicket = this.PreviewModel.SelectedPrinter.Queue.UserPrintTicket;
                     if(pageMediaSizeNameNode != null)
                     {
                         this.PreviewModel.SelectedPrinter.PaperSizes.Add(paperSizeName, pageMediaSizeNameNode.InnerText + paperSizeInfo);
@@ -631,7 +630,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                 PixelFormats.Default);
 
             bitmap.Render(this.chartView);
-            return GraphImageConverter.ImageWpfToGDI((BitmapSource)bitmap);
+            return GraphImageConverter.ImageWpfToGDI(bitmap);
         }
 
         private System.Drawing.Image CreateImageToExport()
@@ -648,7 +647,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                 PixelFormats.Default);
 
             bitmap.Render(this.chartView);
-            return GraphImageConverter.ImageWpfToGDI((BitmapSource)bitmap);
+            return GraphImageConverter.ImageWpfToGDI(bitmap);
         }
 
         private void PrinterSettingsChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -782,8 +781,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                 this.binarSurface.ExportToBitmapSource();
             }
 
-            System.Drawing.Image img = null;
-            img = this.CreateImageToPrint();
+            System.Drawing.Image img = this.CreateImageToPrint();
 
             using(ReportImages report = new ReportImages())
             {
@@ -820,8 +818,7 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels.Graphs
                 this.binarSurface.ExportToBitmapSource();
             }
 
-            System.Drawing.Image img = null;
-            img = this.CreateImageToExport();
+            System.Drawing.Image img = this.CreateImageToExport();
 
             using(ReportImages report = new ReportImages())
             {
