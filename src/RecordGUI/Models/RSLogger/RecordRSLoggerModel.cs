@@ -75,7 +75,7 @@ namespace Melvitia.Record.RecordGUI.Models.RSLogger
             {
                 data = (from device in RecordData.Devices.Where(w => header.Device.MergeDevices.Contains(w.Id))
                         join channel in RecordData.Channels on device.Id equals channel.DeviceId
-                        select new { DeviceID = device.Id, k = channel }).Join(RecordData.Samples, c => c.k.Id, d => d.ChannelId, (c, d) => new { ChannelID = c.k.Id, Sample = d }).ToList();
+                        select new { DeviceID = device.Id, Channel = channel }).Join(RecordData.Samples, c => c.Channel.Id, d => d.ChannelId, (c, d) => new { ChannelID = c.Channel.Id, Sample = d }).ToList();
             }
             else
             {
@@ -84,7 +84,7 @@ namespace Melvitia.Record.RecordGUI.Models.RSLogger
                 var toDateTime = filterData.DateTimeFilter.To;
                 data = (from device in RecordData.Devices.Where(w => header.Device.MergeDevices.Contains(w.Id))
                         join channel in RecordData.Channels on device.Id equals channel.DeviceId
-                        select new { DeviceID = device.Id, k = channel }).Join(RecordData.Samples, c => c.k.Id, d => d.ChannelId, (c, d) => new { c, d }).Where(c => fromDateTime <= c.d.DateTime && c.d.DateTime <= toDateTime).Select(c => new { ChannelID = c.c.k.Id, Sample = c.d }).ToList();
+                        select new { DeviceID = device.Id, Channel = channel }).Join(RecordData.Samples, c => c.Channel.Id, d => d.ChannelId, (c, d) => new { c, d }).Where(c => fromDateTime <= c.d.DateTime && c.d.DateTime <= toDateTime).Select(c => new { ChannelID = c.c.Channel.Id, Sample = c.d }).ToList();
                 //fín filtrace v systemu
 
                 #region Začátek záznamu

@@ -369,18 +369,18 @@ namespace Melvitia.Record.RecordGUI.ViewModels.GraphViewModels
             }
         }
 
-        private void CreateNewAlarmPoint(List<AlarmRange> ArList, DateTime dt, double val)
+        private void CreateNewAlarmPoint(List<AlarmRange> alarmRanges, DateTime dt, double val)
         {
             var ar = new AlarmRange(dt);
             ar.StartPoint.Y = val;
             ar.StartPoint.WasDrawn = true;
             ar.StartPoint.LabelShared = true;
-            ArList.Add(ar);
+            alarmRanges.Add(ar);
         }
 
-        private void SetEndPoint(List<AlarmRange> ArList, DateTime dt, double val)
+        private void SetEndPoint(List<AlarmRange> alarmRanges, DateTime dt, double val)
         {
-            AlarmRange a = ArList.LastOrDefault(o => !o.EndPoint.X.HasValue);
+            AlarmRange a = alarmRanges.LastOrDefault(o => !o.EndPoint.X.HasValue);
             if (a != null)
             {
                 a.EndPoint.X = dt;
